@@ -175,7 +175,7 @@ namespace qywxapp
         {
             Boolean ischecked = true;
             var obj = sender as Button;
-            if (obj.Content == "全选")
+            if (obj.Content.ToString() == "全选")
             {
                 ischecked = true;
                 obj.Content = "取消";
@@ -192,7 +192,7 @@ namespace qywxapp
                 var element = dg1.Columns[0].GetCellContent(item);
                 if (element != null)
                 {
-                    var checkBox = (CheckBox)element;
+                    var checkBox = (CheckBox)System.Windows.Media.VisualTreeHelper.GetChild(element, 0);
                     checkBox.IsChecked = ischecked;
                     var obj1 = checkBox.DataContext;
                     String newkey="";
@@ -228,7 +228,7 @@ namespace qywxapp
                 var element = dg1.Columns[0].GetCellContent(item);
                 if (element != null)
                 {
-                    var checkBox = (CheckBox)element;
+                    var checkBox = (CheckBox)System.Windows.Media.VisualTreeHelper.GetChild(element, 0);
                     var obj1 = checkBox.DataContext;
                     String newkey = "";
                     if (obj1.GetType().FullName == "System.Data.DataRowView")
