@@ -158,8 +158,11 @@ namespace qywxapp
            
             if (obj.IsChecked==true)
             {
-                foreach (CheckBox item in dg1.Items)
+                foreach (var row in dg1.Items)
                 {
+                    var element = dg1.Columns[0].GetCellContent(row);
+                    if (element == null) continue;
+                    var item = (CheckBox)System.Windows.Media.VisualTreeHelper.GetChild(element, 0);
                     this.Title = item.GetType().ToString();
                     System.Threading.Thread.Sleep(111);
                     item.IsChecked = true;
@@ -204,7 +207,7 @@ namespace qywxapp
 
                     if (ischecked)
                     {
-                        myids.Add(newkey.ToString());
+                        if (!myids.Contains(newkey)) myids.Add(newkey.ToString());
                     }
                     else
                     {
@@ -244,7 +247,7 @@ namespace qywxapp
                     else
                     {
                         checkBox.IsChecked = true;
-                        myids.Add(newkey.ToString());
+                        if (!myids.Contains(newkey)) myids.Add(newkey.ToString());
                     }
                 }
             }
@@ -270,6 +273,7 @@ namespace qywxapp
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -18,7 +18,7 @@ namespace qywxapp
             Double screenWidth = System.Windows.SystemParameters.PrimaryScreenWidth;
             this.Top = 150;
             this.Left = screenWidth - 500;
-            setData();
+            this.Loaded += (s, e) => setData();
         }
 
         private void setData()
