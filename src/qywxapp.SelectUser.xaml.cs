@@ -36,25 +36,25 @@ namespace qywxapp
             Double screenWidth = System.Windows.SystemParameters.PrimaryScreenWidth;
             this.Top = 150;
             this.Left = screenWidth - 500;
-            SendData();
+            setData();
         }
 
-        private void SendData()
+        private void setData()
         {
             DataTable DT = My.runsql("select  belongto from weixin group by belongto ");
             weixinLb.DataContext = DT;
             weixinLb.SetBinding(ComboBox.ItemsSourceProperty, new System.Windows.Data.Binding());
             weixinLb.SelectedValuePath = "belongto";
-            List<String> myITems1 = new List<String>();
-            myITems1.Add("全部");
-            myITems1.Add("微信");
-            myITems1.Add("群");
-            weixintypeCBB.ItemsSource = myITems1;
-            List<String> myITems2 = new List<String>();
-            myITems2.Add("全部");
-            myITems2.Add("男");
-            myITems2.Add("女");
-            weixinsexCBB.ItemsSource = myITems2;
+            List<String> typeitems = new List<String>();
+            typeitems.Add("全部");
+            typeitems.Add("微信");
+            typeitems.Add("群");
+            weixintypeCBB.ItemsSource = typeitems;
+            List<String> sexitems = new List<String>();
+            sexitems.Add("全部");
+            sexitems.Add("男");
+            sexitems.Add("女");
+            weixinsexCBB.ItemsSource = sexitems;
         }
         private void weixinLb_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -116,10 +116,10 @@ namespace qywxapp
 
         private void cbClick_select(object sender, RoutedEventArgs e)
         {
-            var menuItem = (CheckBox)sender;
+            var checkBox = (CheckBox)sender;
 
-            String thepara = menuItem.Tag.ToString();
-            if (menuItem.IsChecked == true)
+            String thepara = checkBox.Tag.ToString();
+            if (checkBox.IsChecked == true)
             {
                 if (!myids.Contains(thepara))
                 {
@@ -258,11 +258,11 @@ namespace qywxapp
             try
             {
                 String batchno = DateTime.Now.ToString();
-                DataTable dtbsd = My.runsql("select *,(wxname ||'-'||belongto||'-'||thetype) as myid from weixintemp where belongto='" + selectwxid.Replace("'", "''") + "'");
+                DataTable dttemp = My.runsql("select *,(wxname ||'-'||belongto||'-'||thetype) as myid from weixintemp where belongto='" + selectwxid.Replace("'", "''") + "'");
                 foreach (var item in myids)
                 {
 
-                    if (dtbsd.Select("myid ='"+ item.Replace("'", "''") + "'").Length>0)
+                    if (dttemp.Select("myid ='"+ item.Replace("'", "''") + "'").Length>0)
                     {
                         continue;
                     }

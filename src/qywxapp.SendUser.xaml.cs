@@ -55,9 +55,9 @@ namespace qywxapp
 
         private void cbClick_delete(object sender, RoutedEventArgs e)
         {
-            var menuItem = (Button)sender;
+            var button = (Button)sender;
 
-            String thepara = menuItem.Tag.ToString();
+            String thepara = button.Tag.ToString();
             My.exesql("delete from weixintemp where wxname='"+ thepara.Replace("'", "''") + "' and belongto ='"+selectwxid.Replace("'", "''")+"'");
             BindsendUser();
         }
