@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows;
-using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 
 namespace qywxapp
@@ -189,7 +188,6 @@ namespace qywxapp
                 obj.Content = "全选";
             }
 
-            DataGridTemplateColumn dtcl = dg1.Columns[0] as DataGridTemplateColumn;
             foreach (var item in dg1.Items)
             {
                 var element = dg1.Columns[0].GetCellContent(item);
@@ -197,21 +195,19 @@ namespace qywxapp
                 {
                     var checkBox = (CheckBox)System.Windows.Media.VisualTreeHelper.GetChild(element, 0);
                     checkBox.IsChecked = ischecked;
-                    var obj1 = checkBox.DataContext;
                     String newkey="";
-                    if (obj1.GetType().FullName== "System.Data.DataRowView")
+                    if (checkBox.DataContext is DataRowView row)
                     {
-                        DataRowView obj2 = (DataRowView)checkBox.DataContext;
-                        newkey = obj2.Row.ItemArray[7].ToString();
+                        newkey = row["myid"].ToString();
                     }
 
                     if (ischecked)
                     {
-                        if (!myids.Contains(newkey)) myids.Add(newkey.ToString());
+                        if (!myids.Contains(newkey)) myids.Add(newkey);
                     }
                     else
                     {
-                        myids.Remove(newkey.ToString());
+                        myids.Remove(newkey);
                     }
 
 
@@ -225,29 +221,26 @@ namespace qywxapp
         /// <param name="e"></param>
         private void CheckBox_Click_Fan(object sender, RoutedEventArgs e)
         {
-            DataGridTemplateColumn dtcl = dg1.Columns[0] as DataGridTemplateColumn;
             foreach (var item in dg1.Items)
             {
                 var element = dg1.Columns[0].GetCellContent(item);
                 if (element != null)
                 {
                     var checkBox = (CheckBox)System.Windows.Media.VisualTreeHelper.GetChild(element, 0);
-                    var obj1 = checkBox.DataContext;
                     String newkey = "";
-                    if (obj1.GetType().FullName == "System.Data.DataRowView")
+                    if (checkBox.DataContext is DataRowView row)
                     {
-                        DataRowView obj2 = (DataRowView)checkBox.DataContext;
-                        newkey = obj2.Row.ItemArray[7].ToString();
+                        newkey = row["myid"].ToString();
                     }
                     if (checkBox.IsChecked == true)
                     {
                         checkBox.IsChecked = false;
-                        myids.Remove(newkey.ToString());
+                        myids.Remove(newkey);
                     }
                     else
                     {
                         checkBox.IsChecked = true;
-                        if (!myids.Contains(newkey)) myids.Add(newkey.ToString());
+                        if (!myids.Contains(newkey)) myids.Add(newkey);
                     }
                 }
             }

@@ -20,12 +20,12 @@ namespace qywxapp
         }
 
         [Fact]
-        public void contact_is_read_back_with_myid_at_index_7()
+        public void contact_is_read_back_with_myid()
         {
             My.exesql("insert into weixin(wxid,wxname,remark,thetype,sex,belongto) values('w1','张三','','person','男','acc1')");
             DataTable dt = My.runsql("select * ,(wxname ||'-'||belongto||'-'||thetype) as myid from weixin where belongto ='acc1'  and sex ='男' ");
             Assert.Single(dt.Rows);
-            Assert.Equal("张三-acc1-person", dt.Rows[0].ItemArray[7]);
+            Assert.Equal("张三-acc1-person", dt.Rows[0]["myid"]);
             Assert.Single(dt.Select("myid ='张三-acc1-person'"));
         }
     }
